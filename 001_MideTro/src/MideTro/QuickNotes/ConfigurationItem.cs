@@ -1,0 +1,61 @@
+namespace MideTro.QuickNotes
+{
+    using e;
+    using System.Runtime.CompilerServices;
+
+    public partial class ConfigurationItem
+    {
+        private System.Collections.Generic.List<NoteItem> notes;
+
+        public System.Collections.Generic.List<NoteItem> Notes
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return notes;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                notes = value;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ConfigurationItem()
+        {
+            RegisterInstance(this);
+            // Notes starts as an empty list, so Seed can add to it at once. Json.NET reuses this
+            // list and appends the deserialized notes to it. The public setter can still replace
+            // it with null.
+            Notes = new System.Collections.Generic.List<NoteItem>();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ConfigurationItem Seed()
+        {
+            ConfigurationItem configurationItem = new ConfigurationItem();
+            NoteItem notes01 = new NoteItem();
+            // Only Name is set, and other NoteItem fields keep their defaults. The notes stay in
+            // the order they are added.
+            SetName((object)notes01, (object)GetString(1038));
+            configurationItem.Notes.Add(notes01);
+            NoteItem notes02 = new NoteItem();
+            SetName((object)notes02, (object)GetString(1056));
+            configurationItem.Notes.Add(notes02);
+            return configurationItem;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object GetString(int o)
+        {
+            return ResourceStrings.xr((int)o);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void SetName(object o, object f)
+        {
+            ((NoteItem)o).Name = (string)f;
+        }
+    }
+}
