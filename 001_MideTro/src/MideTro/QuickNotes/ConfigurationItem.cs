@@ -6,6 +6,7 @@ namespace MideTro.QuickNotes
     public partial class ConfigurationItem
     {
         private System.Collections.Generic.List<NoteItem> notes;
+        partial void RegisterInstance(ConfigurationItem o);
 
         public System.Collections.Generic.List<NoteItem> Notes
         {

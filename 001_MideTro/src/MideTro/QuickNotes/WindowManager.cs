@@ -54,6 +54,7 @@ namespace MideTro.QuickNotes
 
             if (c.Text == "History" || c.Text == LoadString(2016) || c.Text == LoadString(2042))
             {
+                HistoryWindowFound = true;
                 HistoryWindowOpened(c as Form);
             }
 

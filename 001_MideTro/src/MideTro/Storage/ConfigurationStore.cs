@@ -15,6 +15,7 @@ namespace MideTro.Storage
         public static object FileName;
 
         public object FilePath;
+        partial void RegisterInstance(ConfigurationStore o);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ConfigurationStore(string o)
@@ -141,7 +142,7 @@ namespace MideTro.Storage
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetString(int o)
         {
-            return ResourceStrings.xr(o);
+            return global::e.ResourceStrings.xr(o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -27,6 +27,7 @@ namespace WelroNo.ActPlugin
         ConfigurationItem _config;
         Button _notesButton;
         ContextMenuStrip _notesMenu;
+        partial void InitializeInstance(MainClass o);
 
         #region INTERFACE METHODS
 
@@ -89,7 +90,9 @@ namespace WelroNo.ActPlugin
 
         void  QuickNotesCommandMenu(string buttonName)
         { 
-            new QuickNotesConfigFOrm().ShowDialog();
+            new QuickNotesConfigFOrm(_configStore).ShowDialog();
+            // The notes menu shows what the dialog saved.
+            _config = _configStore.Load();
         }
 
         void _manager_OnHistoryWindowOpen(System.Windows.Forms.Form o)
@@ -246,7 +249,7 @@ namespace WelroNo.ActPlugin
 
         private static string GetResourceString(int index)
         {
-            return (string)ResourceStrings.GetString(index);
+            return (string)global::e.ResourceStrings.xr(index);
         }
     }
 }

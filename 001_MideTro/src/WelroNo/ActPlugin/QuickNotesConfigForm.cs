@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using WelroNo.ActPlugin.Resources;
 using MideTro.QuickNotes;
 using MideTro.Storage;
 
@@ -13,9 +12,12 @@ namespace WelroNo.ActPlugin
         private ucQuickNotesConfig ucQuickNotesConfig;
         private Button cmdOk;
         private Button cmdCancel;
+        private ConfigurationStore _configStore;
 
-        public QuickNotesConfigFOrm()
+        // The dialog reads and saves through the store that MainClass loads its notes from.
+        internal QuickNotesConfigFOrm(ConfigurationStore configStore)
         {
+            _configStore = configStore;
             InitializeComponent();
         }
 
@@ -23,25 +25,14 @@ namespace WelroNo.ActPlugin
         {
             try
             {
-                new ConfigurationStore(CsvPath()).Save(ucQuickNotesConfig.GetConfiguration());
+                _configStore.Save(ucQuickNotesConfig.GetConfiguration());
                 Close();
             }
             catch (Exception exception)
             {
-                MessageBox.Show(Localization.SaveError + exception.Message, Name, MessageBoxButtons.OK,
+                MessageBox.Show(ResourceStrings.Strings.GetStringEntry6() + exception.Message, Name, MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
             }
-        }
-
-        private string CsvPath()
-        {
-            var path = Act.UI.ActApplication.Instance
-                .ActFramework.SupplementalFileManager.Workgroup.GetTypePath(Act.Framework.SupplementalFiles.SupplementalType.Forms, true);
-            if (!path.Substring(path.Length - 1, 1).Equals("Forms"))
-            {
-                path = path + "QuickNotes";
-            }
-            return path;
         }
 
         private void cmdCancel_Click(object sender, EventArgs e)
@@ -51,7 +42,7 @@ namespace WelroNo.ActPlugin
 
         private void QuickNotesConfigFOrm_Load(object sender, System.EventArgs e)
         {
-            
+            ucQuickNotesConfig.SetConfiguration(_configStore.Load() ?? new ConfigurationItem());
         }
 
         #region Windows Form Designer generated code
@@ -75,21 +66,21 @@ namespace WelroNo.ActPlugin
             ucQuickNotesConfig = new ucQuickNotesConfig();
             SuspendLayout();
             cmdOk.Location = new Point(342, 342);
-            cmdOk.Name = Localization.CmdOk;
+            cmdOk.Name = ResourceStrings.Strings.GetStringEntry2();
             cmdOk.Size = new Size(75, 23);
             cmdOk.TabIndex = 1;
-            cmdOk.Text = Localization.CmdOk;
+            cmdOk.Text = ResourceStrings.Strings.GetStringEntry2();
             cmdOk.UseVisualStyleBackColor = true;
             cmdOk.Click += new EventHandler(cmdOk_Click);
             cmdCancel.Location = new Point(423, 342);
-            cmdCancel.Name = Localization.CmdCancel;
+            cmdCancel.Name = ResourceStrings.Strings.GetStringEntry1();
             cmdCancel.Size = new Size(75, 23);
             cmdCancel.TabIndex = 2;
-            cmdCancel.Text = Localization.CmdCancel;
+            cmdCancel.Text = ResourceStrings.Strings.GetStringEntry1();
             cmdCancel.UseVisualStyleBackColor = true;
             cmdCancel.Click += new EventHandler(cmdCancel_Click);
             ucQuickNotesConfig.Location = new Point(12, 12);
-            ucQuickNotesConfig.Name = Localization.UcQuickNotesConfig;
+            ucQuickNotesConfig.Name = ResourceStrings.Strings.GetStringEntry7();
             ucQuickNotesConfig.Size = new Size(486, 324);
             ucQuickNotesConfig.TabIndex = 0;
             AutoScaleDimensions = new SizeF(6, 13);
@@ -99,9 +90,9 @@ namespace WelroNo.ActPlugin
             controls.Add(cmdCancel);
             controls.Add(cmdOk);
             controls.Add(ucQuickNotesConfig);
-            Name = Localization.ConfigForm;
+            Name = ResourceStrings.Strings.GetStringEntry3();
             StartPosition = FormStartPosition.CenterParent;
-            Text = Localization.ConfigForm;
+            Text = ResourceStrings.Strings.GetStringEntry3();
             Load += new EventHandler(QuickNotesConfigFOrm_Load);
             ResumeLayout(false);
         }

@@ -6,7 +6,6 @@ using Act.Framework;
 using Act.Framework.Activities;
 using Act.Framework.Contacts;
 using Act.Framework.Histories;
-using Act.Framework.Misc;
 using Act.Shared.ComponentModel;
 
 namespace MideTro.Controls

@@ -1,13 +1,10 @@
 using Act.Shared.ComponentModel;
 using Act.UI;
 using Act.Framework;
-using Act.Framework.Misc;
 using Act.Framework.Features;
-using Act.Framework.Plugins.UserInterface;
 using Act.Framework.Activities;
 using Act.Framework.Contacts;
 using Act.Framework.Histories;
-using Act.Framework.Searches;
 
 
 namespace WelroNo.CustomControls

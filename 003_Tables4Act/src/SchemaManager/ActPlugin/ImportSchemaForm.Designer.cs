@@ -1,4 +1,3 @@
-using Act.Shared.Collections;
 namespace SchemaManager.ActPlugin
 {
     partial class ImportSchemaForm

@@ -91,6 +91,47 @@ namespace SchemaManager.ActPlugin
             }
         }
 
+        private void wizardControl_SelectedPageChanged(object sender, DevExpress.XtraWizard.WizardPageChangedEventArgs e)
+        {
+            // Moving forward onto the table page reads the chosen file and lists its tables;
+            // the progress page starts the import.
+            if (e.Page == wizardPage_selectFile && e.Direction == DevExpress.XtraWizard.Direction.Forward)
+            {
+                this.checkedListBoxControl_objects.Items.Clear();
+                try
+                {
+                    this.PL = Newtonsoft.Json.JsonConvert.DeserializeObject<DatabaseSchemaObject>(File.ReadAllText(this.textEdit_fileToImport.Text));
+                }
+                catch (Exception ex)
+                {
+                    logger.LogAndPromptError("Couldn't read the schema file to import: " + ex.Message);
+                    return;
+                }
+
+                foreach (TableSchemaForExport tableSchema in this.PL.TableSchemas)
+                {
+                    this.checkedListBoxControl_objects.Items.Add(tableSchema.TableName);
+                }
+            }
+            else if (e.Page == wizardPage_finish)
+            {
+                importTables();
+            }
+        }
+
+        private void simpleButton_importTables_Click(object sender, EventArgs e)
+        {
+            wizardControl.SelectedPageIndex = wizardControl.Pages.IndexOf(wizardPage_finish);
+        }
+
+        private void simpleButtonClear_Click(object sender, EventArgs e)
+        {
+            for (int index = 0; index < this.checkedListBoxControl_objects.Items.Count; index++)
+            {
+                this.checkedListBoxControl_objects.SetItemChecked(index, false);
+            }
+        }
+
         private void importTables()
         {
             // Back and Cancel stay disabled while the import runs. Only the error handler turns
@@ -430,7 +471,7 @@ namespace SchemaManager.ActPlugin
                                 }
                                 else
                                 {
-                                    field = new FieldDescriptor(f.FieldDisplayName, f.FieldName, Act.Framework.RecordType.Account, (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString()));
+                                    field = new FieldDescriptor(f.FieldDisplayName, f.FieldName, Act.Framework.RecordType.Group, (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString()));
                                     this.bwRunner.ReportProgress(progress, "Field doesn't exist as a mutable, we will create it as a new custom field");
                                 }
                             }

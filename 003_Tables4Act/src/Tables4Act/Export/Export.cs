@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 
 using Act.Framework;
-using Act.Framework.DataColumns;
 
-using WelroNo.Definitions;
-using WelroNo.DataStorage;
 using System.Windows.Forms;
 
 namespace Tables4Act.Export

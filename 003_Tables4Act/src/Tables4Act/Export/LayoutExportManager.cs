@@ -18,7 +18,7 @@ namespace Tables4Act.Export
 			{
 				List<MutableEntityFieldDescriptor> list = new List<MutableEntityFieldDescriptor>();
 				// Any other record type leaves the list empty, so no reference matches.
-				if (type == CRecordType.Person)
+				if (type == CRecordType.Contact)
 				{
 					list = GetFieldDescriptors(GetActFramework().Contacts);
 				}
@@ -80,7 +80,7 @@ namespace Tables4Act.Export
 			try
 			{
 				List<MutableEntityFieldDescriptor> list = new List<MutableEntityFieldDescriptor>();
-				if (type == CRecordType.Person)
+				if (type == CRecordType.Contact)
 				{
 					list = GetFieldDescriptors(GetActFramework().Contacts);
 				}
@@ -142,7 +142,7 @@ namespace Tables4Act.Export
 
 		private static string LookupString(int id)
 		{
-			return (string)i.ResourceStrings.ait(id);
+			return (string)global::e.ResourceStrings.xr(id);
 		}
 	}
 }

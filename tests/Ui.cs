@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Act.Framework.Contacts;
+using Act.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // Drives modal windows from a timer on the UI thread, and makes a host window to test in.
+    internal static class Ui
+    {
+        // Runs show, which opens modal windows, while a timer plays the steps one a tick against the
+        // newest window; a step that returns false is tried again. A window still opening after the
+        // last step fails the test.
+        public static void Modal(Action show, params Func<Form, bool>[] steps)
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            int next = 0;
+            Exception failure = null;
+            DateTime deadline = DateTime.Now.AddSeconds(30);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(x => !before.Contains(x) && x.Visible);
+                if (top == null) return;
+                try
+                {
+                    if (next >= steps.Length) throw new Exception("Unexpected window: " + top.Text + " " + MessageText(top));
+                    if (DateTime.Now > deadline) throw new TimeoutException("Step " + next + " did not finish");
+                    int step = next;
+                    next = step + 1;
+                    if (!steps[step](top) && next == step + 1) next = step;
+                }
+                catch (Exception ex)
+                {
+                    if (failure == null) failure = ex;
+                    next = int.MaxValue;
+                    top.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                show();
+            }
+            finally
+            {
+                timer.Dispose();
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+            if (failure != null) throw new Exception(failure.Message, failure);
+            Assert.Equal(steps.Length, next);
+        }
+
+        public static Func<Form, bool> Do(Action<Form> action)
+        {
+            return delegate(Form form) { action(form); return true; };
+        }
+
+        // Closes a message box after checking its text.
+        public static Func<Form, bool> MessageBox(string expectedStart)
+        {
+            return Do(delegate(Form box)
+            {
+                Assert.StartsWith(expectedStart, MessageText(box));
+                box.Close();
+            });
+        }
+
+        public static string MessageText(Form form)
+        {
+            FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return field == null ? "" : (string)field.GetValue(form);
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        public static object Get(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        // Lets the window's queued messages run.
+        public static void Pump(Func<bool> until = null)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(5);
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            while (until != null && !until() && DateTime.Now < deadline);
+        }
+
+        // The host window, its workgroup files in a folder of its own, and a current contact whose
+        // "Whiteboard" field holds the text given (no such field where it is null).
+        public static ActApplication Host(string whiteboard = "")
+        {
+            ActApplication app = new ActApplication();
+            string root = Path.Combine(Path.GetTempPath(), "ActPluginTests", Guid.NewGuid().ToString("N"));
+            app.ActFramework.SupplementalFileManager.Workgroup.RootFolder = root;
+            Contact contact = app.ActFramework.Contacts.CreateContact();
+            if (whiteboard != null)
+            {
+                ContactFieldDescriptor field = new ContactFieldDescriptor("Whiteboard", "WHITEBOARD");
+                app.ActFramework.Contacts.FieldDescriptors.Add(field);
+                field.SetValue(contact, whiteboard);
+            }
+            contact.Update();
+            app.ApplicationState.CurrentContact = contact;
+            return app;
+        }
+    }
+}
