@@ -77,6 +77,12 @@ namespace Tests
             });
         }
 
+        // Clicks after the timer's tick returns, for a click that opens a modal window.
+        public static void Click(Button button)
+        {
+            button.BeginInvoke((MethodInvoker)button.PerformClick);
+        }
+
         public static string MessageText(Form form)
         {
             FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
