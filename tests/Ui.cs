@@ -16,6 +16,9 @@ namespace Tests
     // Drives modal windows from a timer on the UI thread, and makes a host window to test in.
     internal static class Ui
     {
+        // Windows closed by a step, which may stay a moment before their modal loop ends.
+        private static readonly HashSet<Form> dismissed = new HashSet<Form>();
+
         // Runs show, which opens modal windows, while a timer plays the steps one a tick against the
         // newest window; a step that returns false is tried again. A window still opening after the
         // last step fails the test.
@@ -24,6 +27,7 @@ namespace Tests
             SynchronizationContext previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            dismissed.Clear();
             int next = 0;
             Exception failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(30);
@@ -31,7 +35,7 @@ namespace Tests
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(x => !before.Contains(x) && x.Visible);
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(x => !before.Contains(x) && !dismissed.Contains(x) && x.Visible);
                 if (top == null) return;
                 try
                 {
@@ -43,7 +47,7 @@ namespace Tests
                 }
                 catch (Exception ex)
                 {
-                    if (failure == null) failure = ex;
+                    if (failure == null) failure = new Exception(top.GetType().Name + ": " + ex.Message, ex);
                     next = int.MaxValue;
                     top.Close();
                 }
@@ -73,8 +77,14 @@ namespace Tests
             return Do(delegate(Form box)
             {
                 Assert.StartsWith(expectedStart, MessageText(box));
-                box.Close();
+                Dismiss(box);
             });
+        }
+
+        public static void Dismiss(Form form)
+        {
+            dismissed.Add(form);
+            form.Close();
         }
 
         // Clicks after the timer's tick returns, for a click that opens a modal window.
