@@ -261,11 +261,7 @@ namespace Tests
                     Check(form, "Contacts");
                     Ui.Find<Button>(form, "simpleButton_import").PerformClick();
                 }),
-                Ui.Do(delegate(Form box)
-                {
-                    Assert.Contains("Bogus", Ui.MessageText(box));
-                    Ui.Dismiss(box);
-                }),
+                Ui.MessageBox("Requested value 'Bogus'"),
                 Leave("buttonBack"),
                 Ui.Do(form => Ui.Find<Button>(form, "buttonCancel").PerformClick()));
             Assert.False(app.ActFramework.Database.IsLocked);

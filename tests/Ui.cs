@@ -71,14 +71,16 @@ namespace Tests
             return delegate(Form form) { action(form); return true; };
         }
 
-        // Closes a message box after checking its text.
+        // Waits for a message box, and closes it after checking its text.
         public static Func<Form, bool> MessageBox(string expectedStart)
         {
-            return Do(delegate(Form box)
+            return delegate(Form box)
             {
+                if (MessageText(box).Length == 0) return false;
                 Assert.StartsWith(expectedStart, MessageText(box));
                 Dismiss(box);
-            });
+                return true;
+            };
         }
 
         public static void Dismiss(Form form)
