@@ -190,13 +190,11 @@ namespace Act.Framework.Histories
             this.manager = manager;
             Contact = contact;
             HistoryType = type;
-            Regarding = regarding;
             Details = details;
         }
 
         public Contact Contact { get; private set; }
         public HistoryType HistoryType { get; private set; }
-        public string Regarding { get; private set; }
         public string Details { get; private set; }
 
         public void Update()

@@ -1,6 +1,6 @@
 // Stand-in for the host program Act! (its window, command bars and layout-control marker): a plain
 // in-memory stand-in with only the members this project calls, plus the host's own acts (logon,
-// logoff, running a command) as plain methods for the example and the tests.
+// logoff) as plain methods for the example and the tests.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -62,11 +62,6 @@ namespace Act.UI
         public void Logoff()
         {
             if (BeforeLogoff != null) BeforeLogoff(this, EventArgs.Empty);
-        }
-
-        public void RunCommand(string name)
-        {
-            commands[name](name);
         }
     }
 
@@ -184,14 +179,7 @@ namespace Act.UI.Core
         public CommandBarButton(string caption, string toolTip, object tag, string name, Image image, Image largeImage)
             : base(name)
         {
-            Caption = caption;
-            ToolTip = toolTip;
-            Image = image;
         }
-
-        public string Caption { get; private set; }
-        public string ToolTip { get; private set; }
-        public Image Image { get; private set; }
     }
 }
 
@@ -203,9 +191,6 @@ namespace Act.Shared.ComponentModel
     {
         public CustomControlAttribute(bool isCustomControl)
         {
-            IsCustomControl = isCustomControl;
         }
-
-        public bool IsCustomControl { get; private set; }
     }
 }
