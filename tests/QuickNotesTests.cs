@@ -129,6 +129,8 @@ namespace Tests
             {
                 using (Form window = Window(title))
                 {
+                    // A second button means the window is not remembered: the filter goes, or its messages never end.
+                    window.ControlAdded += delegate { if (window.Controls.Count > 2) Application.RemoveMessageFilter(manager); };
                     for (int message = 0; message < 5; message++)
                     {
                         window.Invalidate();

@@ -16,41 +16,64 @@ namespace Tests
     // Drives modal windows from a timer on the UI thread, and makes a host window to test in.
     internal static class Ui
     {
-        // Windows closed by a step, which may stay a moment before their modal loop ends.
+        // Windows that a step closed, which may stay a moment before their modal loop ends.
         private static readonly HashSet<Form> dismissed = new HashSet<Form>();
 
-        // Runs show, which opens modal windows, while a timer plays the steps one a tick against the
-        // newest window; a step that returns false is tried again. A window still opening after the
-        // last step fails the test.
+        // Runs show, which opens modal windows, while a timer hands the steps, one at a time, to the
+        // newest window's message loop, so a step that opens a window by mistake blocks no tick; a
+        // step that returns false is tried again. A window opened after the last step, or a step or
+        // window that is not done 30 seconds after the step before, fails the test, and every window
+        // it opened is hidden, which ends their modal loops.
         public static void Modal(Action show, params Func<Form, bool>[] steps)
         {
             SynchronizationContext previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            HashSet<Form> acted = new HashSet<Form>();
             dismissed.Clear();
             int next = 0;
+            bool running = false, done = false;
             Exception failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(30);
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(x => !before.Contains(x) && !dismissed.Contains(x) && x.Visible);
+                List<Form> opened = Application.OpenForms.Cast<Form>().Where(x => !before.Contains(x) && x.Visible).ToList();
+                Form top = opened.LastOrDefault();
                 if (top == null) return;
-                try
+                if (failure == null && DateTime.Now > deadline)
                 {
-                    if (next >= steps.Length) throw new Exception("Unexpected window: " + top.Text + " " + MessageText(top));
-                    if (DateTime.Now > deadline) throw new TimeoutException("Step " + next + " did not finish");
-                    int step = next;
-                    next = step + 1;
-                    if (!steps[step](top) && next == step + 1) next = step;
+                    failure = new TimeoutException(next < steps.Length ? "Step " + next + " did not finish" : top.Text + " did not close");
                 }
-                catch (Exception ex)
+                else if (failure == null && !running && next >= steps.Length && !acted.Contains(top) && !dismissed.Contains(top))
                 {
-                    if (failure == null) failure = new Exception(top.GetType().Name + ": " + ex.Message, ex);
-                    next = int.MaxValue;
-                    top.Close();
+                    failure = new Exception("Unexpected window: " + top.Text + " " + MessageText(top));
                 }
+                if (failure != null)
+                {
+                    opened.ForEach(x => x.Hide());
+                    return;
+                }
+                if (running || next >= steps.Length || dismissed.Contains(top)) return;
+                running = true;
+                top.BeginInvoke((MethodInvoker)delegate
+                {
+                    try
+                    {
+                        if (!done && failure == null && steps[next](top))
+                        {
+                            acted.Add(top);
+                            next++;
+                            deadline = DateTime.Now.AddSeconds(30);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        if (failure == null) failure = new Exception(top.GetType().Name + ": " + ex.Message, ex);
+                    }
+                    running = false;
+                });
             };
             timer.Start();
             try
@@ -59,6 +82,7 @@ namespace Tests
             }
             finally
             {
+                done = true;
                 timer.Dispose();
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
@@ -71,25 +95,20 @@ namespace Tests
             return delegate(Form form) { action(form); return true; };
         }
 
-        // Waits for a message box, and closes it after checking its text.
+        // Waits for a message box, checks its text and closes it with its own button.
         public static Func<Form, bool> MessageBox(string expectedStart)
         {
             return delegate(Form box)
             {
                 if (MessageText(box).Length == 0) return false;
                 Assert.StartsWith(expectedStart, MessageText(box));
-                Dismiss(box);
+                dismissed.Add(box);
+                ((Button)box.AcceptButton).PerformClick();
                 return true;
             };
         }
 
-        public static void Dismiss(Form form)
-        {
-            dismissed.Add(form);
-            form.Close();
-        }
-
-        // Clicks after the timer's tick returns, for a click that opens a modal window.
+        // Clicks after the step returns, for a click that opens a modal window.
         public static void Click(Button button)
         {
             button.BeginInvoke((MethodInvoker)button.PerformClick);
