@@ -213,11 +213,18 @@ namespace Tests
         public void Fields_not_present_are_saved_with_their_settings()
         {
             schema.Picklists.Add(new ActPickList { PicklistName = "Regions" });
-            Import(true, "Contacts", "Groups", "Products");
+            // A company or group field is looked up among its own table's fields, not the contact fields.
+            app.ActFramework.Companies.FieldDescriptors.Add(new Act.Framework.MutableEntities.MutableEntityFieldDescriptor("Industry", "TBL_COMPANY", "INDUSTRY"));
+            TableSchemaForExport companies = new TableSchemaForExport { TableName = "Companies" };
+            companies.Fields.Add(new TableField { FieldDisplayName = "Whiteboard", FieldName = "WHITEBOARD", FieldType = CustomFieldType.Memo });
+            companies.Fields.Add(new TableField { FieldDisplayName = "Industry", FieldName = "INDUSTRY", FieldType = CustomFieldType.Character });
+            schema.TableSchemas.Add(companies);
+            schema.TableSchemas[1].Fields.Add(new TableField { FieldDisplayName = "Whiteboard", FieldName = "WHITEBOARD", FieldType = CustomFieldType.Memo });
+            Import(true, "Contacts", "Groups", "Products", "Companies");
 
             FieldDescriptor[] saved = app.ActFramework.Fields.SavedFields.ToArray();
-            Assert.Equal(new[] { "Score", "Region", "Nickname", "Customer Since", "Purpose" }, saved.Select(x => x.DisplayName));
-            Assert.Equal(new[] { RecordType.Contact, RecordType.Contact, RecordType.Contact, RecordType.Contact, RecordType.Group }, saved.Select(x => x.RecordType).ToArray());
+            Assert.Equal(new[] { "Score", "Region", "Nickname", "Customer Since", "Whiteboard", "Purpose", "Whiteboard" }, saved.Select(x => x.DisplayName));
+            Assert.Equal(new[] { RecordType.Contact, RecordType.Contact, RecordType.Contact, RecordType.Contact, RecordType.Group, RecordType.Group, RecordType.Account }, saved.Select(x => x.RecordType).ToArray());
 
             FieldDescriptor since = saved[3];
             Assert.True(since.AllowEmpty && since.IsTracked);

@@ -50,6 +50,7 @@ namespace SchemaManager.ActPlugin
                 {
                     logger.LogAndPromptError("Couldn't find exported settings file to import");
                     this.Close();
+                    return;
                 }
 
                 this.textEdit_fileToImport.Text = sourceFile;
@@ -418,11 +419,11 @@ namespace SchemaManager.ActPlugin
                             if (ft == Act.Framework.Database.FieldDataType.Text)
                             {
                                 displayName = Tables4Act.Shared.ActHelper.GetRealPhoneFieldName(f.FieldDisplayName);
-                                a = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(displayName);
+                                a = Tables4Act.Shared.ActHelper.GetCompanyFieldByDisplayName(displayName);
                             }
                             else
                             {
-                                a = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(f.FieldDisplayName);
+                                a = Tables4Act.Shared.ActHelper.GetCompanyFieldByDisplayName(f.FieldDisplayName);
                             }
 
                             if (a == null)
@@ -454,11 +455,11 @@ namespace SchemaManager.ActPlugin
                             if (ft == Act.Framework.Database.FieldDataType.Text)
                             {
                                 displayName = Tables4Act.Shared.ActHelper.GetRealPhoneFieldName(f.FieldDisplayName);
-                                a = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(displayName);
+                                a = Tables4Act.Shared.ActHelper.GetGroupFieldByDisplayName(displayName);
                             }
                             else
                             {
-                                a = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(f.FieldDisplayName);
+                                a = Tables4Act.Shared.ActHelper.GetGroupFieldByDisplayName(f.FieldDisplayName);
                             }
 
                             if (a == null)

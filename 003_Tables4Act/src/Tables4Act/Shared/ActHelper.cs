@@ -28,6 +28,16 @@ namespace Tables4Act.Shared
             return GetFieldByDisplayName(GetActFwk().Opportunities, displayName);
         }
 
+        public static MutableEntityFieldDescriptor GetCompanyFieldByDisplayName(string displayName)
+        {
+            return GetFieldByDisplayName(GetActFwk().Companies, displayName);
+        }
+
+        public static MutableEntityFieldDescriptor GetGroupFieldByDisplayName(string displayName)
+        {
+            return GetFieldByDisplayName(GetActFwk().Groups, displayName);
+        }
+
         /// <summary>
         /// A phone field is exported with its extension part as a text field ("Phone Ext."); the
         /// real field is the name without that suffix.
