@@ -86,6 +86,8 @@ namespace WelroNo.ActPlugin
         private void OnLogoff( object o, EventArgs e )
         {
             RemoveCommandButton(ResourceStrings.Strings.GetStringEntry6());
+            // The next logon adds a new manager, so this one stops watching windows.
+            Application.RemoveMessageFilter(_manager);
         }
 
         void  QuickNotesCommandMenu(string buttonName)
@@ -147,6 +149,10 @@ namespace WelroNo.ActPlugin
                 _notesButton = (Button)sender;
             }
 
+            if (_notesMenu != null)
+            {
+                _notesMenu.Dispose();
+            }
             _notesMenu = new ContextMenuStrip();
 
             foreach (NoteItem note in _config.Notes)
