@@ -81,7 +81,7 @@ namespace Tests
         {
             CommandBarControl tools = new CommandBarControl("Tools");
             Bar.Add(tools);
-            Ui.Call(plugin, "AddCommand", ResourceStrings.Strings.GetStringEntry3(), "", ResourceStrings.Strings.GetStringEntry6(), null, null);
+            Ui.Call(plugin, "AddCommand", ResourceStrings.Strings.GetConfigForm(), "", ResourceStrings.Strings.GetSaveError(), null, null);
             for (int run = 0; run < 2; run++)
             {
                 Ui.Call(plugin, "FixCommand", "Tools|Quick Notes", "Quick Notes", null, false, Handler("QuickNotesCommandMenu"));
@@ -92,10 +92,10 @@ namespace Tests
             Assert.True(tools.SubItems[1].HasSeparator);
             Assert.Equal("QuickNotesCommandMenu", ((Delegate)app.Commands["Tools|Quick Notes"].Target).Method.Name);
             Assert.Equal("QuickNotesSchemaCommand", ((Delegate)app.Commands["Tools|Schema"].Target).Method.Name);
-            Assert.NotNull(Bar[ResourceStrings.Strings.GetStringEntry6()]);
+            Assert.NotNull(Bar[ResourceStrings.Strings.GetSaveError()]);
 
             app.Logoff();
-            Assert.Null(Bar[ResourceStrings.Strings.GetStringEntry6()]);
+            Assert.Null(Bar[ResourceStrings.Strings.GetSaveError()]);
         }
 
         [Fact]
@@ -237,7 +237,7 @@ namespace Tests
                 Ui.Find<Button>(dialog, "cmdAdd").PerformClick();
                 Ui.Find<TextBox>(dialog, "textName").Text = "Follow-up";
                 Ui.Find<TextBox>(dialog, "textValues").Text = "Send quote" + Environment.NewLine + "Book visit";
-                Ui.Find<Button>(dialog, ResourceStrings.Strings.GetStringEntry2()).PerformClick();
+                Ui.Find<Button>(dialog, ResourceStrings.Strings.GetCmdOk()).PerformClick();
             }));
 
             NoteItem saved = store.Load().Notes.Last();
@@ -259,13 +259,13 @@ namespace Tests
                 {
                     open = dialog;
                     Directory.CreateDirectory((string)store.FilePath);
-                    Ui.Click(Ui.Find<Button>(dialog, ResourceStrings.Strings.GetStringEntry2()));
+                    Ui.Click(Ui.Find<Button>(dialog, ResourceStrings.Strings.GetCmdOk()));
                 }),
-                Ui.MessageBox(ResourceStrings.Strings.GetStringEntry6() + e.ResourceStrings.xr(918)),
+                Ui.MessageBox(ResourceStrings.Strings.GetSaveError() + e.ResourceStrings.xr(918)),
                 Ui.Do(delegate(Form dialog)
                 {
                     Assert.Same(open, dialog);
-                    Ui.Find<Button>(dialog, ResourceStrings.Strings.GetStringEntry1()).PerformClick();
+                    Ui.Find<Button>(dialog, ResourceStrings.Strings.GetCmdCancel()).PerformClick();
                 }));
             Directory.Delete((string)store.FilePath);
         }

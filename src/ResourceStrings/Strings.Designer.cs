@@ -51,35 +51,35 @@ namespace ResourceStrings
         /// <summary>
         ///   Looks up a localized string similar to Cancel.
         /// </summary>
-        internal static string GetStringEntry1() {
+        internal static string GetCmdCancel() {
             return Manager.GetString("CmdCancel", resourceCulture);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to OK.
         /// </summary>
-        internal static string GetStringEntry2() {
+        internal static string GetCmdOk() {
             return Manager.GetString("CmdOk", resourceCulture);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to Quick notes configuration.
         /// </summary>
-        internal static string GetStringEntry3() {
+        internal static string GetConfigForm() {
             return Manager.GetString("ConfigForm", resourceCulture);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to QuickNotesError_.
         /// </summary>
-        internal static string GetStringEntry4() {
+        internal static string GetQuickNotesError() {
             return Manager.GetString("QuickNotesError;", resourceCulture);
         }
         
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static global::System.Drawing.Bitmap GetBitmapEntry1() {
+        internal static global::System.Drawing.Bitmap GetQuickNotesPluginImage() {
             object obj = Manager.GetObject("QuickNotesPluginImage", resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
@@ -87,7 +87,7 @@ namespace ResourceStrings
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static global::System.Drawing.Bitmap GetBitmapEntry2() {
+        internal static global::System.Drawing.Bitmap GetRestricted016() {
             object obj = Manager.GetObject("Restricted_016", resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
@@ -95,7 +95,7 @@ namespace ResourceStrings
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static global::System.Drawing.Bitmap GetBitmapEntry3() {
+        internal static global::System.Drawing.Bitmap GetRotateLetterImage() {
             object obj = Manager.GetObject("RotateLetterImage", resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
@@ -103,7 +103,7 @@ namespace ResourceStrings
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static global::System.Drawing.Bitmap GetBitmapEntry4() {
+        internal static global::System.Drawing.Bitmap GetNotesButtonImage() {
             object obj = Manager.GetObject("", resourceCulture);
             return ((global::System.Drawing.Bitmap)(obj));
         }
@@ -111,21 +111,21 @@ namespace ResourceStrings
         /// <summary>
         ///   Looks up a localized string similar to Quick Notes Configuration.
         /// </summary>
-        internal static string GetStringEntry5() {
+        internal static string GetQuickNotesTitle() {
             return Manager.GetString("QuickNotesTitle", resourceCulture);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to Save error. .
         /// </summary>
-        internal static string GetStringEntry6() {
+        internal static string GetSaveError() {
             return Manager.GetString("SaveError;", resourceCulture);
         }
         
         /// <summary>
         ///   Looks up a localized string similar to ucQuicknotesConfig.
         /// </summary>
-        internal static string GetStringEntry7() {
+        internal static string GetUcQuickNotesConfig() {
             return Manager.GetString("UcQuickNotesConfig", resourceCulture);
         }
     }

@@ -54,13 +54,13 @@ namespace WelroNo.ActPlugin
             cmdOk.Name = "cmdOk";
             cmdOk.Size = new Size(75, 23);
             cmdOk.TabIndex = 1;
-            cmdOk.Text = ResourceStrings.Strings.GetStringEntry2();
+            cmdOk.Text = ResourceStrings.Strings.GetCmdOk();
             cmdCancel.DialogResult = DialogResult.Cancel;
             cmdCancel.Location = new Point(297, 232);
             cmdCancel.Name = "cmdCancel";
             cmdCancel.Size = new Size(75, 23);
             cmdCancel.TabIndex = 2;
-            cmdCancel.Text = ResourceStrings.Strings.GetStringEntry1();
+            cmdCancel.Text = ResourceStrings.Strings.GetCmdCancel();
             AcceptButton = cmdOk;
             CancelButton = cmdCancel;
             ClientSize = new Size(384, 267);

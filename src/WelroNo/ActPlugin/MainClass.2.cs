@@ -53,7 +53,7 @@ namespace WelroNo.ActPlugin
                         {
                             if (cm.Name.ToLower() == GetResourceString(224))
                             {
-                                (cm as PictureBox).Image = ResourceStrings.Strings.GetBitmapEntry1();
+                                (cm as PictureBox).Image = ResourceStrings.Strings.GetQuickNotesPluginImage();
                                 (cm as PictureBox).SizeMode = PictureBoxSizeMode.StretchImage;
                             }
                         }

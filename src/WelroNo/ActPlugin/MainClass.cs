@@ -53,9 +53,9 @@ namespace WelroNo.ActPlugin
                     return;
                 }
 
-                AddCommand(ResourceStrings.Strings.GetStringEntry3(), "", ResourceStrings.Strings.GetStringEntry6(), null, null);
-                FixCommand(ResourceStrings.Strings.GetStringEntry7(), GetResourceString(0), null, false, QuickNotesCommandMenu);
-                FixCommand(ResourceStrings.Strings.GetStringEntry5(), ResourceStrings.Strings.GetStringEntry4(), null, true, QuickNotesSchemaCommand);
+                AddCommand(ResourceStrings.Strings.GetConfigForm(), "", ResourceStrings.Strings.GetSaveError(), null, null);
+                FixCommand(ResourceStrings.Strings.GetUcQuickNotesConfig(), GetResourceString(0), null, false, QuickNotesCommandMenu);
+                FixCommand(ResourceStrings.Strings.GetQuickNotesTitle(), ResourceStrings.Strings.GetQuickNotesError(), null, true, QuickNotesSchemaCommand);
                 ImageCtrlFormFix();
                 ChangeTitle();
 
@@ -85,7 +85,7 @@ namespace WelroNo.ActPlugin
 
         private void OnLogoff( object o, EventArgs e )
         {
-            RemoveCommandButton(ResourceStrings.Strings.GetStringEntry6());
+            RemoveCommandButton(ResourceStrings.Strings.GetSaveError());
             // The next logon adds a new manager, so this one stops watching windows.
             Application.RemoveMessageFilter(_manager);
         }
@@ -110,7 +110,7 @@ namespace WelroNo.ActPlugin
             // The button is placed 15 pixels in from the right edge; on a 600-wide form that is x
             // = 600 - 105 - 15 = 480.
             notesButton.Location = new Point((o.Width) - (notesButton.Width) - 15, 0);
-            notesButton.Image = ResourceStrings.Strings.GetBitmapEntry4();
+            notesButton.Image = ResourceStrings.Strings.GetNotesButtonImage();
             notesButton.ImageAlign = ContentAlignment.MiddleLeft;
             notesButton.TextAlign = ContentAlignment.MiddleRight;
             notesButton.Click += new EventHandler(NotesButton_Click);
@@ -126,7 +126,7 @@ namespace WelroNo.ActPlugin
             o.Controls.Add(notesButton);
             notesButton.BringToFront();
             notesButton.Location = new Point(((o.Width - notesButton.Width) - 5), 0);
-            notesButton.Image = ResourceStrings.Strings.GetBitmapEntry4();
+            notesButton.Image = ResourceStrings.Strings.GetNotesButtonImage();
             notesButton.ImageAlign = ContentAlignment.MiddleLeft;
             notesButton.TextAlign = ContentAlignment.MiddleRight;
             notesButton.Click += new EventHandler(NotesButton_Click);

@@ -30,7 +30,7 @@ namespace WelroNo.ActPlugin
             }
             catch (Exception exception)
             {
-                MessageBox.Show(ResourceStrings.Strings.GetStringEntry6() + exception.Message, Name, MessageBoxButtons.OK,
+                MessageBox.Show(ResourceStrings.Strings.GetSaveError() + exception.Message, Name, MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
             }
         }
@@ -66,21 +66,21 @@ namespace WelroNo.ActPlugin
             ucQuickNotesConfig = new ucQuickNotesConfig();
             SuspendLayout();
             cmdOk.Location = new Point(342, 342);
-            cmdOk.Name = ResourceStrings.Strings.GetStringEntry2();
+            cmdOk.Name = ResourceStrings.Strings.GetCmdOk();
             cmdOk.Size = new Size(75, 23);
             cmdOk.TabIndex = 1;
-            cmdOk.Text = ResourceStrings.Strings.GetStringEntry2();
+            cmdOk.Text = ResourceStrings.Strings.GetCmdOk();
             cmdOk.UseVisualStyleBackColor = true;
             cmdOk.Click += new EventHandler(cmdOk_Click);
             cmdCancel.Location = new Point(423, 342);
-            cmdCancel.Name = ResourceStrings.Strings.GetStringEntry1();
+            cmdCancel.Name = ResourceStrings.Strings.GetCmdCancel();
             cmdCancel.Size = new Size(75, 23);
             cmdCancel.TabIndex = 2;
-            cmdCancel.Text = ResourceStrings.Strings.GetStringEntry1();
+            cmdCancel.Text = ResourceStrings.Strings.GetCmdCancel();
             cmdCancel.UseVisualStyleBackColor = true;
             cmdCancel.Click += new EventHandler(cmdCancel_Click);
             ucQuickNotesConfig.Location = new Point(12, 12);
-            ucQuickNotesConfig.Name = ResourceStrings.Strings.GetStringEntry7();
+            ucQuickNotesConfig.Name = ResourceStrings.Strings.GetUcQuickNotesConfig();
             ucQuickNotesConfig.Size = new Size(486, 324);
             ucQuickNotesConfig.TabIndex = 0;
             AutoScaleDimensions = new SizeF(6, 13);
@@ -90,9 +90,9 @@ namespace WelroNo.ActPlugin
             controls.Add(cmdCancel);
             controls.Add(cmdOk);
             controls.Add(ucQuickNotesConfig);
-            Name = ResourceStrings.Strings.GetStringEntry3();
+            Name = ResourceStrings.Strings.GetConfigForm();
             StartPosition = FormStartPosition.CenterParent;
-            Text = ResourceStrings.Strings.GetStringEntry3();
+            Text = ResourceStrings.Strings.GetConfigForm();
             Load += new EventHandler(QuickNotesConfigFOrm_Load);
             ResumeLayout(false);
         }
