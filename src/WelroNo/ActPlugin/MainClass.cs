@@ -92,7 +92,7 @@ namespace WelroNo.ActPlugin
 
         void  QuickNotesCommandMenu(string buttonName)
         { 
-            new QuickNotesConfigFOrm(_configStore).ShowDialog();
+            new QuickNotesConfigForm(_configStore).ShowDialog();
             // The notes menu shows what the dialog saved.
             _config = _configStore.Load();
         }

@@ -6,7 +6,7 @@ using MideTro.Storage;
 
 namespace WelroNo.ActPlugin
 {
-    public class QuickNotesConfigFOrm : Form
+    public class QuickNotesConfigForm : Form
     {
         private System.ComponentModel.IContainer components;
         private ucQuickNotesConfig ucQuickNotesConfig;
@@ -15,7 +15,7 @@ namespace WelroNo.ActPlugin
         private ConfigurationStore _configStore;
 
         // The dialog reads and saves through the store that MainClass loads its notes from.
-        internal QuickNotesConfigFOrm(ConfigurationStore configStore)
+        internal QuickNotesConfigForm(ConfigurationStore configStore)
         {
             _configStore = configStore;
             InitializeComponent();
@@ -40,7 +40,7 @@ namespace WelroNo.ActPlugin
             Close();
         }
 
-        private void QuickNotesConfigFOrm_Load(object sender, System.EventArgs e)
+        private void QuickNotesConfigForm_Load(object sender, System.EventArgs e)
         {
             ucQuickNotesConfig.SetConfiguration(_configStore.Load() ?? new ConfigurationItem());
         }
@@ -86,14 +86,13 @@ namespace WelroNo.ActPlugin
             AutoScaleDimensions = new SizeF(6, 13);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(510, 382);
-            var controls = Controls;
-            controls.Add(cmdCancel);
-            controls.Add(cmdOk);
-            controls.Add(ucQuickNotesConfig);
+            Controls.Add(cmdCancel);
+            Controls.Add(cmdOk);
+            Controls.Add(ucQuickNotesConfig);
             Name = ResourceStrings.Strings.GetConfigForm();
             StartPosition = FormStartPosition.CenterParent;
             Text = ResourceStrings.Strings.GetConfigForm();
-            Load += new EventHandler(QuickNotesConfigFOrm_Load);
+            Load += new EventHandler(QuickNotesConfigForm_Load);
             ResumeLayout(false);
         }
 
