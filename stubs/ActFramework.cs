@@ -25,7 +25,6 @@ namespace Act.Framework
         Opportunity,
         Group,
         Company,
-        Opporunity,
         CustomTable
     }
 

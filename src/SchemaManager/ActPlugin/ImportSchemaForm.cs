@@ -484,7 +484,7 @@ namespace SchemaManager.ActPlugin
                         }
                         else if (tableName == "Opportunities")
                         {
-                            type = Tables4Act.Core.CRecordType.Opporunity;
+                            type = Tables4Act.Core.CRecordType.Opportunity;
 
                             Act.Framework.Database.FieldDataType ft = (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString());
                             string displayName = string.Empty;

@@ -10,7 +10,7 @@ namespace Tables4Act.Core {
         /// </summary>
         Group = 1,
         Company = 2,
-        Opporunity = 3,
+        Opportunity = 3,
 
         /// <summary>
         /// Custom Tables recordtype id

@@ -30,7 +30,7 @@ namespace Tables4Act.Export
 				{
 					list = GetFieldDescriptors(GetActFramework().Groups);
 				}
-				else if (type == CRecordType.Opporunity)
+				else if (type == CRecordType.Opportunity)
 				{
 					list = GetFieldDescriptors(GetActFramework().Opportunities);
 				}
@@ -92,7 +92,7 @@ namespace Tables4Act.Export
 				{
 					list = GetFieldDescriptors(GetActFramework().Groups);
 				}
-				else if (type == CRecordType.Opporunity)
+				else if (type == CRecordType.Opportunity)
 				{
 					list = GetFieldDescriptors(GetActFramework().Opportunities);
 				}
