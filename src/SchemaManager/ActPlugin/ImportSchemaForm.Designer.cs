@@ -34,7 +34,7 @@ namespace SchemaManager.ActPlugin
             this.ribbonControl = new DevExpress.XtraBars.Ribbon.RibbonControl();
             this.wizardControl = new DevExpress.XtraWizard.WizardControl();
             this.welcomeWizardPage_start = new DevExpress.XtraWizard.WelcomeWizardPage();
-            this.wizardPage_selectFile = new DevExpress.XtraWizard.WizardPage();
+            this.wizardPage_selectTables = new DevExpress.XtraWizard.WizardPage();
             this.simpleButton_clear = new DevExpress.XtraEditors.SimpleButton();
             this.simpleButton_import = new DevExpress.XtraEditors.SimpleButton();
             this.label_tableSchemas = new DevExpress.XtraEditors.LabelControl();
@@ -44,7 +44,7 @@ namespace SchemaManager.ActPlugin
             this.button_chooseFile = new DevExpress.XtraEditors.SimpleButton();
             this.textEdit_fileToImport = new DevExpress.XtraEditors.TextEdit();
             this.label_fileToImport = new DevExpress.XtraEditors.LabelControl();
-            this.wizardPage_natThanks = new DevExpress.XtraWizard.WizardPage();
+            this.wizardPage_ready = new DevExpress.XtraWizard.WizardPage();
             this.label_output = new DevExpress.XtraEditors.LabelControl();
             this.wizardPage_finish = new DevExpress.XtraWizard.WizardPage();
             this.label_importProcessing = new DevExpress.XtraEditors.LabelControl();
@@ -57,11 +57,11 @@ namespace SchemaManager.ActPlugin
             ((System.ComponentModel.ISupportInitialize)(this.ribbonControl)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.wizardControl)).BeginInit();
             this.wizardControl.SuspendLayout();
-            this.wizardPage_selectFile.SuspendLayout();
+            this.wizardPage_selectTables.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.checkedListBoxControl_objects)).BeginInit();
             this.wizardPage_fileToImport.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.textEdit_fileToImport.Properties)).BeginInit();
-            this.wizardPage_natThanks.SuspendLayout();
+            this.wizardPage_ready.SuspendLayout();
             this.wizardPage_finish.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.memoEdit_log.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.progressBarControl_import.Properties)).BeginInit();
@@ -97,10 +97,10 @@ namespace SchemaManager.ActPlugin
             // wizardControl
             // 
             this.wizardControl.Controls.Add(this.welcomeWizardPage_start);
-            this.wizardControl.Controls.Add(this.wizardPage_selectFile);
+            this.wizardControl.Controls.Add(this.wizardPage_selectTables);
             this.wizardControl.Controls.Add(this.completionWizardPage_finish);
             this.wizardControl.Controls.Add(this.wizardPage_fileToImport);
-            this.wizardControl.Controls.Add(this.wizardPage_natThanks);
+            this.wizardControl.Controls.Add(this.wizardPage_ready);
             this.wizardControl.Controls.Add(this.wizardPage_finish);
             this.wizardControl.Controls.Add(this.wizardPage_options);
             this.wizardControl.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -109,9 +109,9 @@ namespace SchemaManager.ActPlugin
             this.wizardControl.Pages.AddRange(new DevExpress.XtraWizard.BaseWizardPage[] {
             this.welcomeWizardPage_start,
             this.wizardPage_fileToImport,
-            this.wizardPage_selectFile,
+            this.wizardPage_selectTables,
             this.wizardPage_options,
-            this.wizardPage_natThanks,
+            this.wizardPage_ready,
             this.wizardPage_finish,
             this.completionWizardPage_finish});
             this.wizardControl.Size = new System.Drawing.Size(639, 482);
@@ -124,16 +124,16 @@ namespace SchemaManager.ActPlugin
             this.welcomeWizardPage_start.Size = new System.Drawing.Size(422, 349);
             this.welcomeWizardPage_start.Visible = false;
             // 
-            // wizardPage_selectFile
+            // wizardPage_selectTables
             // 
-            this.wizardPage_selectFile.Controls.Add(this.simpleButton_clear);
-            this.wizardPage_selectFile.Controls.Add(this.simpleButton_import);
-            this.wizardPage_selectFile.Controls.Add(this.label_tableSchemas);
-            this.wizardPage_selectFile.Controls.Add(this.checkedListBoxControl_objects);
-            this.wizardPage_selectFile.DescriptionText = "";
-            this.wizardPage_selectFile.Name = "wizardPage_selectFile";
-            this.wizardPage_selectFile.Size = new System.Drawing.Size(607, 337);
-            this.wizardPage_selectFile.Text = "Select Tables";
+            this.wizardPage_selectTables.Controls.Add(this.simpleButton_clear);
+            this.wizardPage_selectTables.Controls.Add(this.simpleButton_import);
+            this.wizardPage_selectTables.Controls.Add(this.label_tableSchemas);
+            this.wizardPage_selectTables.Controls.Add(this.checkedListBoxControl_objects);
+            this.wizardPage_selectTables.DescriptionText = "";
+            this.wizardPage_selectTables.Name = "wizardPage_selectTables";
+            this.wizardPage_selectTables.Size = new System.Drawing.Size(607, 337);
+            this.wizardPage_selectTables.Text = "Select Tables";
             // 
             // simpleButton_clear
             // 
@@ -197,7 +197,7 @@ namespace SchemaManager.ActPlugin
             this.button_chooseFile.Size = new System.Drawing.Size(39, 23);
             this.button_chooseFile.TabIndex = 2;
             this.button_chooseFile.Text = "...";
-            this.button_chooseFile.Click += new System.EventHandler(this.simpleButton_chooseLayoutFilePath_Click);
+            this.button_chooseFile.Click += new System.EventHandler(this.button_chooseFile_Click);
             // 
             // textEdit_fileToImport
             // 
@@ -217,13 +217,13 @@ namespace SchemaManager.ActPlugin
             this.label_fileToImport.Text = "Select the file you would like to import, which was exported from another databa" +
     "se using the Export Schema tool:";
             // 
-            // wizardPage_natThanks
+            // wizardPage_ready
             // 
-            this.wizardPage_natThanks.Controls.Add(this.label_output);
-            this.wizardPage_natThanks.DescriptionText = "";
-            this.wizardPage_natThanks.Name = "wizardPage_natThanks";
-            this.wizardPage_natThanks.Size = new System.Drawing.Size(607, 337);
-            this.wizardPage_natThanks.Text = "Ready to Import";
+            this.wizardPage_ready.Controls.Add(this.label_output);
+            this.wizardPage_ready.DescriptionText = "";
+            this.wizardPage_ready.Name = "wizardPage_ready";
+            this.wizardPage_ready.Size = new System.Drawing.Size(607, 337);
+            this.wizardPage_ready.Text = "Ready to Import";
             // 
             // label_output
             // 
@@ -325,18 +325,18 @@ namespace SchemaManager.ActPlugin
             this.Ribbon = this.ribbonControl;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Act! Schema Import";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.exportSchemaForm_FormClosing);
-            this.Load += new System.EventHandler(this.buttonExport_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.importSchemaForm_FormClosing);
+            this.Load += new System.EventHandler(this.importSchemaForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.ribbonControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.wizardControl)).EndInit();
             this.wizardControl.ResumeLayout(false);
-            this.wizardPage_selectFile.ResumeLayout(false);
-            this.wizardPage_selectFile.PerformLayout();
+            this.wizardPage_selectTables.ResumeLayout(false);
+            this.wizardPage_selectTables.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.checkedListBoxControl_objects)).EndInit();
             this.wizardPage_fileToImport.ResumeLayout(false);
             this.wizardPage_fileToImport.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.textEdit_fileToImport.Properties)).EndInit();
-            this.wizardPage_natThanks.ResumeLayout(false);
+            this.wizardPage_ready.ResumeLayout(false);
             this.wizardPage_finish.ResumeLayout(false);
             this.wizardPage_finish.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.memoEdit_log.Properties)).EndInit();
@@ -356,14 +356,14 @@ namespace SchemaManager.ActPlugin
         private DevExpress.XtraBars.Ribbon.RibbonControl ribbonControl;
         private DevExpress.XtraWizard.WizardControl wizardControl;
         private DevExpress.XtraWizard.WelcomeWizardPage welcomeWizardPage_start;
-        private DevExpress.XtraWizard.WizardPage wizardPage_selectFile;
+        private DevExpress.XtraWizard.WizardPage wizardPage_selectTables;
         private DevExpress.XtraEditors.CheckedListBoxControl checkedListBoxControl_objects;
         private DevExpress.XtraEditors.LabelControl label_tableSchemas;
         private DevExpress.XtraWizard.WizardPage wizardPage_fileToImport;
         private DevExpress.XtraEditors.SimpleButton button_chooseFile;
         private DevExpress.XtraEditors.TextEdit textEdit_fileToImport;
         private DevExpress.XtraEditors.LabelControl label_fileToImport;
-        private DevExpress.XtraWizard.WizardPage wizardPage_natThanks;
+        private DevExpress.XtraWizard.WizardPage wizardPage_ready;
         private DevExpress.XtraEditors.LabelControl label_output;
 
         private DevExpress.XtraWizard.WizardPage wizardPage_finish;

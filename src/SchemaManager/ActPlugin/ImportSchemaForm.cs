@@ -20,7 +20,7 @@ namespace SchemaManager.ActPlugin
         /// DoWork reads Users, Picklists, TableSchemas and ActLayouts from this object, so it must
         /// be set before the import starts.
         /// </summary>
-        private DatabaseSchemaObject PL = null;
+        private DatabaseSchemaObject databaseSchema = null;
         private BackgroundWorker bwRunner = null;
         private Logger logger = null;
 
@@ -35,7 +35,7 @@ namespace SchemaManager.ActPlugin
             InitializeComponent();
         }
 
-        private void buttonExport_Load(object sender, EventArgs e)
+        private void importSchemaForm_Load(object sender, EventArgs e)
         {
             // Finish only closes the form. The import work is already done by then.
             wizardControl.FinishClick += new CancelEventHandler(wizardControl_FinishClick);
@@ -65,7 +65,7 @@ namespace SchemaManager.ActPlugin
             this.Close();
         }
 
-        private void exportSchemaForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void importSchemaForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing is refused while the worker is busy, so the form's handle stays alive for
             // the worker's Invoke calls.
@@ -80,7 +80,7 @@ namespace SchemaManager.ActPlugin
         private void wizardControl_SelectedPageChanging(object sender, DevExpress.XtraWizard.WizardPageChangingEventArgs e)
         {
             // Only a forward move off the table page is checked. Going back is always allowed.
-            if (e.PrevPage == wizardPage_selectFile && e.Direction == DevExpress.XtraWizard.Direction.Forward)
+            if (e.PrevPage == wizardPage_selectTables && e.Direction == DevExpress.XtraWizard.Direction.Forward)
             {
                 int checkedboxCount = this.checkedListBoxControl_objects.CheckedIndices.Count;
                 if (checkedboxCount < 1)
@@ -96,12 +96,12 @@ namespace SchemaManager.ActPlugin
         {
             // Moving forward onto the table page reads the chosen file and lists its tables;
             // the progress page starts the import.
-            if (e.Page == wizardPage_selectFile && e.Direction == DevExpress.XtraWizard.Direction.Forward)
+            if (e.Page == wizardPage_selectTables && e.Direction == DevExpress.XtraWizard.Direction.Forward)
             {
                 this.checkedListBoxControl_objects.Items.Clear();
                 try
                 {
-                    this.PL = Newtonsoft.Json.JsonConvert.DeserializeObject<DatabaseSchemaObject>(File.ReadAllText(this.textEdit_fileToImport.Text));
+                    this.databaseSchema = Newtonsoft.Json.JsonConvert.DeserializeObject<DatabaseSchemaObject>(File.ReadAllText(this.textEdit_fileToImport.Text));
                 }
                 catch (Exception ex)
                 {
@@ -109,7 +109,7 @@ namespace SchemaManager.ActPlugin
                     return;
                 }
 
-                foreach (TableSchemaForExport tableSchema in this.PL.TableSchemas)
+                foreach (TableSchemaForExport tableSchema in this.databaseSchema.TableSchemas)
                 {
                     this.checkedListBoxControl_objects.Items.Add(tableSchema.TableName);
                 }
@@ -198,7 +198,7 @@ namespace SchemaManager.ActPlugin
                 if (this.checkEdit_OverwriteUser.Checked)
                 {
                     this.bwRunner.ReportProgress(progress, "");
-                    foreach (DatabaseUser du in this.PL.Users)
+                    foreach (DatabaseUser du in this.databaseSchema.Users)
                     {
                         this.bwRunner.ReportProgress(progress, "Starting to ADD NEW User: " + du.UserLogOn);
                         // If the user already exist, skip
@@ -273,7 +273,7 @@ namespace SchemaManager.ActPlugin
                 logger.Log("PICKLIST IMPORT STARTING");
                 this.bwRunner.ReportProgress(progress, "PICKLIST IMPORT STARTING");
 
-                foreach (ActPickList pl in this.PL.Picklists)
+                foreach (ActPickList pl in this.databaseSchema.Picklists)
                 {
                     logger.Log("PROCESSING PickList: " + pl.PicklistName);
                     this.bwRunner.ReportProgress(progress, "PROCESSING PickList: " + pl.PicklistName);
@@ -334,7 +334,7 @@ namespace SchemaManager.ActPlugin
                     Tables4Act.Core.CRecordType type = Tables4Act.Core.CRecordType.Contact;
 
                     // Get table field collection
-                    TableSchemaForExport tableSchema = this.PL.TableSchemas.Where(x => x.TableName.ToLower() == tableName.ToLower()).FirstOrDefault();
+                    TableSchemaForExport tableSchema = this.databaseSchema.TableSchemas.Where(x => x.TableName.ToLower() == tableName.ToLower()).FirstOrDefault();
 
                     // Only these four exact names are handled. Any other table is skipped without
                     // a log line, even though the schema lookup above ignores case.
@@ -643,7 +643,7 @@ namespace SchemaManager.ActPlugin
                     // replaces a file of the same name, and Encoding.UTF8 writes a byte-order
                     // mark.
                     string layoutPath = ActHelper.GetLayoutsFolder();
-                    foreach (Tables4Act.Export.ActLayout layout in this.PL.ActLayouts)
+                    foreach (Tables4Act.Export.ActLayout layout in this.databaseSchema.ActLayouts)
                     {
                         this.bwRunner.ReportProgress(progress, "Saving layout " + layout.LayoutName);
                         string layoutFile = Path.Combine(layoutPath, layout.LayoutName);
@@ -747,7 +747,7 @@ namespace SchemaManager.ActPlugin
 
         #region File Selection
 
-        private void simpleButton_chooseLayoutFilePath_Click(object sender, EventArgs e)
+        private void button_chooseFile_Click(object sender, EventArgs e)
         {
             System.Windows.Forms.OpenFileDialog dialog;
             dialog = new System.Windows.Forms.OpenFileDialog();
