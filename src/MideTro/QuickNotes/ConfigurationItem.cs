@@ -39,10 +39,10 @@ namespace MideTro.QuickNotes
             NoteItem notes01 = new NoteItem();
             // Only Name is set, and other NoteItem fields keep their defaults. The notes stay in
             // the order they are added.
-            SetName((object)notes01, (object)GetString(1038));
+            SetName(notes01, GetString(1038));
             configurationItem.Notes.Add(notes01);
             NoteItem notes02 = new NoteItem();
-            SetName((object)notes02, (object)GetString(1056));
+            SetName(notes02, GetString(1056));
             configurationItem.Notes.Add(notes02);
             return configurationItem;
         }
@@ -50,7 +50,7 @@ namespace MideTro.QuickNotes
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetString(int o)
         {
-            return ResourceStrings.xr((int)o);
+            return ResourceStrings.xr(o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

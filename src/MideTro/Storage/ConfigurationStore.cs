@@ -154,7 +154,7 @@ namespace MideTro.Storage
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object Serialize(object o)
         {
-            return Newtonsoft.Json.JsonConvert.SerializeObject((object)o);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(o);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -703,7 +703,7 @@ namespace SchemaManager.ActPlugin
             {
 
                 Act.Framework.Database.PhoneTemplate phoneTemplate = new Act.Framework.Database.PhoneTemplate(phoneFieldName, (Act.Framework.RecordType)Enum.Parse(typeof(Act.Framework.RecordType), type.ToString()));
-                Act.Framework.Database.TemplateManager templateManager = new Act.Framework.Database.TemplateManager((Act.Framework.ActFramework)Tables4Act.Shared.ActHelper.GetActFwk());
+                Act.Framework.Database.TemplateManager templateManager = new Act.Framework.Database.TemplateManager(Tables4Act.Shared.ActHelper.GetActFwk());
                 if (type == Tables4Act.Core.CRecordType.Contact)
                 {
                     templateManager.GetPhoneTemplates(Act.Framework.RecordType.Contact);

@@ -37,20 +37,20 @@ namespace Tables4Act.Export
 
 				// RemoveEmptyEntries drops blank lines, so they are lost from the output, and
 				// every kept line ends with a newline.
-				string[] array = layoutFieldsData.Split(LookupString(3880).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-				for (int num = 0; num < array.Length; num++)
+				string[] lines = layoutFieldsData.Split(LookupString(3880).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+				for (int index = 0; index < lines.Length; index++)
 				{
-					string text2 = array[num];
-					string text3 = text2;
+					string line = lines[index];
+					string outputLine = line;
 					// A line counts as a field reference only when the non-blank line before it
 					// matches the marker, so the first line never does.
-					if (num != 0 && array[num - 1].Trim() == LookupString(4118))
+					if (index != 0 && lines[index - 1].Trim() == LookupString(4118))
 					{
 						// Drops 8 leading and 9 trailing characters to leave the Base64 text. For
 						// example, a trimmed length of 30 keeps 13 characters from index 8.
 						// Shorter than 17 characters throws.
-						string text4 = text2.Trim().Substring(8, text2.Trim().Length - 17);
-						string qualifiedName = Encoding.UTF8.GetString(Convert.FromBase64String(text4));
+						string base64Name = line.Trim().Substring(8, line.Trim().Length - 17);
+						string qualifiedName = Encoding.UTF8.GetString(Convert.FromBase64String(base64Name));
 						MutableEntityFieldDescriptor mutableEntityFieldDescriptor;
 						if (qualifiedName.ToUpper() == LookupString(4188))
 						{
@@ -61,9 +61,9 @@ namespace Tables4Act.Export
 							mutableEntityFieldDescriptor = list.Where(x => x.TableName.ToUpper() + LookupString(4298) + x.ColumnName.ToUpper() == qualifiedName.ToUpper()).FirstOrDefault();
 						}
 						// An unknown field exports as an empty line.
-						text3 = mutableEntityFieldDescriptor != null ? mutableEntityFieldDescriptor.DisplayName : "";
+						outputLine = mutableEntityFieldDescriptor != null ? mutableEntityFieldDescriptor.DisplayName : "";
 					}
-					exStr = exStr + text3 + Environment.NewLine;
+					exStr = exStr + outputLine + Environment.NewLine;
 				}
 			}
 			catch (Exception ex)
@@ -97,30 +97,30 @@ namespace Tables4Act.Export
 					list = GetFieldDescriptors(GetActFramework().Opportunities);
 				}
 
-				string[] array = layoutFieldsData.Split(LookupString(3880).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-				for (int num = 0; num < array.Length; num++)
+				string[] lines = layoutFieldsData.Split(LookupString(3880).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+				for (int index = 0; index < lines.Length; index++)
 				{
-					string text = array[num];
-					string text2 = text;
-					if (num != 0 && array[num - 1].Trim() == LookupString(4118))
+					string line = lines[index];
+					string outputLine = line;
+					if (index != 0 && lines[index - 1].Trim() == LookupString(4118))
 					{
-						string fieldDisplayName = text.Trim();
+						string fieldDisplayName = line.Trim();
 						// The match ignores case, and the first descriptor wins when display names
 						// repeat.
 						MutableEntityFieldDescriptor mutableEntityFieldDescriptor = list.Where(x => x.DisplayName.ToLower() == fieldDisplayName.ToLower()).FirstOrDefault();
 						if (mutableEntityFieldDescriptor == null)
 						{
-							text2 = LookupString(4346);
+							outputLine = LookupString(4346);
 						}
 						else
 						{
-							string text3 = Convert.ToBase64String(Encoding.UTF8.GetBytes(mutableEntityFieldDescriptor.TableName + LookupString(4298) + mutableEntityFieldDescriptor.ColumnName));
+							string base64Name = Convert.ToBase64String(Encoding.UTF8.GetBytes(mutableEntityFieldDescriptor.TableName + LookupString(4298) + mutableEntityFieldDescriptor.ColumnName));
 							// Export strips 8 and 9 characters, so a round trip relies on these
 							// two strings having those lengths.
-							text2 = LookupString(4304) + text3 + LookupString(4324);
+							outputLine = LookupString(4304) + base64Name + LookupString(4324);
 						}
 					}
-					exStr = exStr + text2 + Environment.NewLine;
+					exStr = exStr + outputLine + Environment.NewLine;
 				}
 			}
 			catch (Exception ex)
@@ -132,12 +132,12 @@ namespace Tables4Act.Export
 
 		private static ActFramework GetActFramework()
 		{
-			return (ActFramework)ActHelper.GetActFwk();
+			return ActHelper.GetActFwk();
 		}
 
 		private static List<MutableEntityFieldDescriptor> GetFieldDescriptors(MutableEntityManager manager)
 		{
-			return ((IEnumerable<MutableEntityFieldDescriptor>)manager.GetMutableEntityFieldDescriptors()).ToList();
+			return manager.GetMutableEntityFieldDescriptors().ToList();
 		}
 
 		private static string LookupString(int id)

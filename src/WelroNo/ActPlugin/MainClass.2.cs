@@ -13,7 +13,7 @@ namespace WelroNo.ActPlugin
     {
         private string GetConfigurationPath()
         {
-            string path = _actApp.ActFramework.SupplementalFileManager.Workgroup.GetTypePath((SupplementalType)4, true);
+            string path = _actApp.ActFramework.SupplementalFileManager.Workgroup.GetTypePath(SupplementalType.Forms, true);
 
             // The separator is appended only when the path does not already end with it.
             if (!path.Substring(path.Length - 1, 1).Equals(GetResourceString(218)))
