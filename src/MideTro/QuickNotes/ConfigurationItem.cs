@@ -6,7 +6,7 @@ namespace MideTro.QuickNotes
     public partial class ConfigurationItem
     {
         private System.Collections.Generic.List<NoteItem> notes;
-        partial void RegisterInstance(ConfigurationItem o);
+        partial void RegisterInstance(ConfigurationItem instance);
 
         public System.Collections.Generic.List<NoteItem> Notes
         {
@@ -36,27 +36,27 @@ namespace MideTro.QuickNotes
         public static ConfigurationItem Seed()
         {
             ConfigurationItem configurationItem = new ConfigurationItem();
-            NoteItem notes01 = new NoteItem();
+            NoteItem firstNote = new NoteItem();
             // Only Name is set, and other NoteItem fields keep their defaults. The notes stay in
             // the order they are added.
-            SetName(notes01, GetString(1038));
-            configurationItem.Notes.Add(notes01);
-            NoteItem notes02 = new NoteItem();
-            SetName(notes02, GetString(1056));
-            configurationItem.Notes.Add(notes02);
+            SetName(firstNote, GetString(1038));
+            configurationItem.Notes.Add(firstNote);
+            NoteItem secondNote = new NoteItem();
+            SetName(secondNote, GetString(1056));
+            configurationItem.Notes.Add(secondNote);
             return configurationItem;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetString(int o)
+        internal static object GetString(int id)
         {
-            return ResourceStrings.xr(o);
+            return ResourceStrings.xr(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetName(object o, object f)
+        internal static void SetName(object note, object name)
         {
-            ((NoteItem)o).Name = (string)f;
+            ((NoteItem)note).Name = (string)name;
         }
     }
 }

@@ -15,16 +15,16 @@ namespace MideTro.Storage
         public static object FileName;
 
         public object FilePath;
-        partial void RegisterInstance(ConfigurationStore o);
+        partial void RegisterInstance(ConfigurationStore instance);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ConfigurationStore(string o)
+        public ConfigurationStore(string configurationFolder)
         {
             FilePath = "";
             RegisterInstance(this);
             // folder is static, so each new store overwrites it for every instance. FilePath keeps
             // the value built at construction.
-            folder = o;
+            folder = configurationFolder;
             // This is a plain concatenation with no separator added, so the folder passed in must
             // end with a directory separator.
             FilePath = Combine(folder, FileName);
@@ -46,14 +46,14 @@ namespace MideTro.Storage
                 string text = "";
                 using (System.IO.StreamReader streamReader = new System.IO.StreamReader((string)FilePath, (System.Text.Encoding)GetEncoding()))
                 {
-                    string item = (string)ReadLine2(streamReader);
+                    string item = (string)ReadLine(streamReader);
                     while (item != null)
                     {
                         // ReadLine strips the line breaks and they are not put back, so the lines
                         // are joined end to end. This suits the single-line JSON that Save writes,
                         // where newlines inside strings are escaped.
                         text = (string)Combine(text, item);
-                        item = (string)ReadLine2(streamReader);
+                        item = (string)ReadLine(streamReader);
                     }
                 }
                 configurationItem = JsonConvert.DeserializeObject<ConfigurationItem>(text);
@@ -68,13 +68,13 @@ namespace MideTro.Storage
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool Save(MideTro.QuickNotes.ConfigurationItem o)
+        public bool Save(MideTro.QuickNotes.ConfigurationItem configuration)
         {
             try
             {
                 // Serializing before the delete means a serialization failure leaves the existing
                 // file untouched.
-                string text = (string)Serialize(o);
+                string text = (string)Serialize(configuration);
                 if (FileExists(FilePath))
                 {
                     DeleteFile(FilePath);
@@ -110,15 +110,15 @@ namespace MideTro.Storage
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object Combine(object o, object f)
+        internal static object Combine(object first, object second)
         {
-            return string.Concat((string)o, (string)f);
+            return string.Concat((string)first, (string)second);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool FileExists(object o)
+        internal static bool FileExists(object path)
         {
-            return System.IO.File.Exists((string)o);
+            return System.IO.File.Exists((string)path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -128,51 +128,51 @@ namespace MideTro.Storage
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadLine2(object o)
+        internal static object ReadLine(object reader)
         {
-            return ((System.IO.TextReader)o).ReadLine();
+            return ((System.IO.TextReader)reader).ReadLine();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DisposeResource(object o)
+        internal static void DisposeResource(object resource)
         {
-            ((System.IDisposable)o).Dispose();
+            ((System.IDisposable)resource).Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetString(int o)
+        internal static object GetString(int id)
         {
-            return global::e.ResourceStrings.xr(o);
+            return global::e.ResourceStrings.xr(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetMessage(object o)
+        internal static object GetMessage(object exception)
         {
-            return ((System.Exception)o).Message;
+            return ((System.Exception)exception).Message;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object Serialize(object o)
+        internal static object Serialize(object value)
         {
-            return Newtonsoft.Json.JsonConvert.SerializeObject(o);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DeleteFile(object o)
+        internal static void DeleteFile(object path)
         {
-            System.IO.File.Delete((string)o);
+            System.IO.File.Delete((string)path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateWriter(object o)
+        internal static object CreateWriter(object path)
         {
-            return System.IO.File.CreateText((string)o);
+            return System.IO.File.CreateText((string)path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void WriteText(object o, object text)
+        internal static void WriteText(object writer, object text)
         {
-            ((System.IO.TextWriter)o).Write((string)text);
+            ((System.IO.TextWriter)writer).Write((string)text);
         }
     }
 }
