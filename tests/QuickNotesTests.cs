@@ -90,8 +90,8 @@ namespace Tests
 
             Assert.Equal(new[] { "Tools|Quick Notes", "Tools|Schema" }, tools.SubItems.Select(x => x.Name));
             Assert.True(tools.SubItems[1].HasSeparator);
-            Assert.Equal("QuickNotesCommandMenu", ((Delegate)app.Commands["Tools|Quick Notes"].Target).Method.Name);
-            Assert.Equal("QuickNotesSchemaCommand", ((Delegate)app.Commands["Tools|Schema"].Target).Method.Name);
+            Assert.Equal("QuickNotesCommandMenu", app.Commands["Tools|Quick Notes"].Method.Name);
+            Assert.Equal("QuickNotesSchemaCommand", app.Commands["Tools|Schema"].Method.Name);
             Assert.NotNull(Bar[ResourceStrings.Strings.GetSaveError()]);
 
             app.Logoff();

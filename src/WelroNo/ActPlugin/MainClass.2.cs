@@ -27,14 +27,14 @@ namespace WelroNo.ActPlugin
         public bool IsAdministrator()
         {
             // This is true only when the user's role id equals the administrator role id.
-            return _actApp.ActFramework.CurrentUser.Role.RoleID == _actApp.ActFramework.Roles.Role_Administrator.RoleID ? true : false;
+            return _actApp.ActFramework.CurrentUser.Role.RoleID == _actApp.ActFramework.Roles.Role_Administrator.RoleID;
         }
 
         void ChangeTitle()
         {
-            WelroNo.TitleChanger.TitleChanger g = new WelroNo.TitleChanger.TitleChanger();
-            g.ActApp = _actApp;
-            g.OnActLogon();
+            WelroNo.TitleChanger.TitleChanger titleChanger = new WelroNo.TitleChanger.TitleChanger();
+            titleChanger.ActApp = _actApp;
+            titleChanger.OnActLogon();
         }
 
         void ImageCtrlFormFix()
@@ -76,12 +76,12 @@ namespace WelroNo.ActPlugin
         }
 
 
-        void RemoveCommandButton(string b)
+        void RemoveCommandButton(string name)
         {
             try
             {
                 // Failures to find or remove the button are ignored so logoff carries on.
-                Act.UI.Core.CommandBarControl control = ((Act.UI.Core.CommandBarControl)_actApp.Explorer.CommandBarCollection[GetResourceString(256)].ControlCollection.Find(b));
+                Act.UI.Core.CommandBarControl control = ((Act.UI.Core.CommandBarControl)_actApp.Explorer.CommandBarCollection[GetResourceString(256)].ControlCollection.Find(name));
                 _actApp.Explorer.CommandBarCollection[GetResourceString(256)].ControlCollection.Remove(control);
             }
             catch { }
@@ -93,29 +93,29 @@ namespace WelroNo.ActPlugin
             {
                 // An existing command with this name is revoked and removed first, so running this
                 // again does not leave a second copy.
-                if (isValue(innName) == true)
+                if (commandExists(innName))
                 {
                     removeBtn(innName);
                 }
 
-                Act.UI.Core.CommandBarControl pButton = (Act.UI.Core.CommandBarControl)_actApp.Explorer.CommandBarCollection[GetResourceString(256)].ControlCollection[parentName(innName)];
+                Act.UI.Core.CommandBarControl parentButton = (Act.UI.Core.CommandBarControl)_actApp.Explorer.CommandBarCollection[GetResourceString(256)].ControlCollection[parentName(innName)];
 
-                Act.UI.Core.CommandBarButton pButton1 = new Act.UI.Core.CommandBarButton(name, name, null, innName, null, null);
+                Act.UI.Core.CommandBarButton subButton = new Act.UI.Core.CommandBarButton(name, name, null, innName, null, null);
 
-                pButton1.DisplayStyle = (Act.UI.Core.CommandBarControl.ItemDisplayStyle)2;
+                subButton.DisplayStyle = (Act.UI.Core.CommandBarControl.ItemDisplayStyle)2;
                 if (icon != null)
-                    pButton1.Icon = icon;
-                pButton1.HasSeparator = fVisible;
+                    subButton.Icon = icon;
+                subButton.HasSeparator = fVisible;
 
                 // The handler is registered under the same name the sub-item carries, so clicking
                 // the item runs the callback.
-                _actApp.RegisterCommand(innName, new CommandHandler(callback.Invoke), (RegisterType)0);
-                pButton.AddSubItem(pButton1);
+                _actApp.RegisterCommand(innName, callback, (RegisterType)0);
+                parentButton.AddSubItem(subButton);
             }
             catch { }
         }
 
-        bool isValue(string name)
+        bool commandExists(string name)
         {
             return _actApp.Explorer.CommandBarCollection[GetResourceString(256)].ControlCollection[name] != null;
         }

@@ -27,18 +27,18 @@ namespace WelroNo.ActPlugin
         ConfigurationItem _config;
         Button _notesButton;
         ContextMenuStrip _notesMenu;
-        partial void InitializeInstance(MainClass o);
+        partial void InitializeInstance(MainClass instance);
 
         #region INTERFACE METHODS
 
-        public void OnLoad( ActApplication o )
+        public void OnLoad( ActApplication actApp )
         {
-            _actApp = o;
+            _actApp = actApp;
             _actApp.AfterLogon += OnLogon;
             _actApp.BeforeLogoff += OnLogoff;
         }
 
-        private void OnLogon( object o, EventArgs e )
+        private void OnLogon( object sender, EventArgs e )
         {
             /// init register with the license library
             try
@@ -83,7 +83,7 @@ namespace WelroNo.ActPlugin
             }
         }
 
-        private void OnLogoff( object o, EventArgs e )
+        private void OnLogoff( object sender, EventArgs e )
         {
             RemoveCommandButton(ResourceStrings.Strings.GetSaveError());
             // The next logon adds a new manager, so this one stops watching windows.
@@ -97,7 +97,7 @@ namespace WelroNo.ActPlugin
             _config = _configStore.Load();
         }
 
-        void _manager_OnHistoryWindowOpen(System.Windows.Forms.Form o)
+        void _manager_OnHistoryWindowOpen(System.Windows.Forms.Form form)
         {
             Button notesButton = new Button();
             notesButton.Name = GetResourceString(76);
@@ -105,27 +105,27 @@ namespace WelroNo.ActPlugin
             notesButton.Text = GetResourceString(94) + char.ConvertFromUtf32(8595);
             notesButton.Height = 20;
             notesButton.Width = 105;
-            o.Controls.Add(notesButton);
+            form.Controls.Add(notesButton);
             notesButton.BringToFront();
             // The button is placed 15 pixels in from the right edge; on a 600-wide form that is x
             // = 600 - 105 - 15 = 480.
-            notesButton.Location = new Point((o.Width) - (notesButton.Width) - 15, 0);
+            notesButton.Location = new Point((form.Width) - (notesButton.Width) - 15, 0);
             notesButton.Image = ResourceStrings.Strings.GetNotesButtonImage();
             notesButton.ImageAlign = ContentAlignment.MiddleLeft;
             notesButton.TextAlign = ContentAlignment.MiddleRight;
             notesButton.Click += new EventHandler(NotesButton_Click);
         }
 
-        void _manager_OnActivityWindowOpen(Form o)
+        void _manager_OnActivityWindowOpen(Form form)
         {
             Button notesButton = new Button();
             notesButton.Name = GetResourceString(76);
             notesButton.Text = GetResourceString(94) + char.ConvertFromUtf32(8595);
             notesButton.Height = 20;
             notesButton.Width = 105;
-            o.Controls.Add(notesButton);
+            form.Controls.Add(notesButton);
             notesButton.BringToFront();
-            notesButton.Location = new Point(((o.Width - notesButton.Width) - 5), 0);
+            notesButton.Location = new Point(((form.Width - notesButton.Width) - 5), 0);
             notesButton.Image = ResourceStrings.Strings.GetNotesButtonImage();
             notesButton.ImageAlign = ContentAlignment.MiddleLeft;
             notesButton.TextAlign = ContentAlignment.MiddleRight;
@@ -240,7 +240,7 @@ namespace WelroNo.ActPlugin
             InitializeInstance(this);
         }
 
-        private void QuickNotesSchemaCommand(string Name)
+        private void QuickNotesSchemaCommand(string name)
         {
             // The licence is checked again on each use, not only at logon.
             if (!_licenseManager.IsLicenseActivated())
