@@ -374,7 +374,7 @@ namespace SchemaManager.ActPlugin
                             // name with no match throws and ends the import.
                             Act.Framework.Database.FieldDataType ft = (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString());
                             string displayName = f.FieldDisplayName;
-                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor a = null;
+                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor existingField = null;
                             // Text-typed fields are treated as phone fields and looked up under
                             // the name from GetRealPhoneFieldName. If one is missing, a phone
                             // template is created instead of a custom field, and the loop
@@ -382,15 +382,15 @@ namespace SchemaManager.ActPlugin
                             if (ft == Act.Framework.Database.FieldDataType.Text)
                             {
                                 displayName = Tables4Act.Shared.ActHelper.GetRealPhoneFieldName(f.FieldDisplayName);
-                                a = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(displayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(displayName);
                             }
                             else
                             {
-                                a = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(f.FieldDisplayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetContactFieldByDisplayName(f.FieldDisplayName);
                             }
 
                             // An existing field is left as it is, with no attributes updated.
-                            if (a == null)
+                            if (existingField == null)
                             {
                                 if (ft == Act.Framework.Database.FieldDataType.Text)
                                 {
@@ -415,18 +415,18 @@ namespace SchemaManager.ActPlugin
                             type = Tables4Act.Core.CRecordType.Company;
                             Act.Framework.Database.FieldDataType ft = (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString());
                             string displayName = string.Empty;
-                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor a = null;
+                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor existingField = null;
                             if (ft == Act.Framework.Database.FieldDataType.Text)
                             {
                                 displayName = Tables4Act.Shared.ActHelper.GetRealPhoneFieldName(f.FieldDisplayName);
-                                a = Tables4Act.Shared.ActHelper.GetCompanyFieldByDisplayName(displayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetCompanyFieldByDisplayName(displayName);
                             }
                             else
                             {
-                                a = Tables4Act.Shared.ActHelper.GetCompanyFieldByDisplayName(f.FieldDisplayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetCompanyFieldByDisplayName(f.FieldDisplayName);
                             }
 
-                            if (a == null)
+                            if (existingField == null)
                             {
                                 if (ft == Act.Framework.Database.FieldDataType.Text)
                                 {
@@ -451,18 +451,18 @@ namespace SchemaManager.ActPlugin
                             type = Tables4Act.Core.CRecordType.Group;
                             Act.Framework.Database.FieldDataType ft = (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString());
                             string displayName = string.Empty;
-                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor a = null;
+                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor existingField = null;
                             if (ft == Act.Framework.Database.FieldDataType.Text)
                             {
                                 displayName = Tables4Act.Shared.ActHelper.GetRealPhoneFieldName(f.FieldDisplayName);
-                                a = Tables4Act.Shared.ActHelper.GetGroupFieldByDisplayName(displayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetGroupFieldByDisplayName(displayName);
                             }
                             else
                             {
-                                a = Tables4Act.Shared.ActHelper.GetGroupFieldByDisplayName(f.FieldDisplayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetGroupFieldByDisplayName(f.FieldDisplayName);
                             }
 
-                            if (a == null)
+                            if (existingField == null)
                             {
                                 if (ft == Act.Framework.Database.FieldDataType.Text)
                                 {
@@ -488,18 +488,18 @@ namespace SchemaManager.ActPlugin
 
                             Act.Framework.Database.FieldDataType ft = (Act.Framework.Database.FieldDataType)Enum.Parse(typeof(Act.Framework.Database.FieldDataType), f.FieldType.ToString());
                             string displayName = string.Empty;
-                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor a = null;
+                            Act.Framework.MutableEntities.MutableEntityFieldDescriptor existingField = null;
                             if (ft == Act.Framework.Database.FieldDataType.Text)
                             {
                                 displayName = Tables4Act.Shared.ActHelper.GetRealPhoneFieldName(f.FieldDisplayName);
-                                a = Tables4Act.Shared.ActHelper.GetOpportunityFieldByDisplayName(displayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetOpportunityFieldByDisplayName(displayName);
                             }
                             else
                             {
-                                a = Tables4Act.Shared.ActHelper.GetOpportunityFieldByDisplayName(f.FieldDisplayName);
+                                existingField = Tables4Act.Shared.ActHelper.GetOpportunityFieldByDisplayName(f.FieldDisplayName);
                             }
 
-                            if (a == null)
+                            if (existingField == null)
                             {
                                 if (ft == Act.Framework.Database.FieldDataType.Text)
                                 {
